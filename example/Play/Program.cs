@@ -23,8 +23,8 @@ public static class Program
     /// One line of input: a button in the menu and GameOver scenes, a frame's keys in a game scene.
     public static void Step(string line)
     {
-        var levelManager = Object.FindObjectOfType<LevelManager>();
         if (Object.FindObjectOfType<MapSpriteEditor>() == null) {
+            var levelManager = Object.FindObjectOfType<LevelManager>();
             if (line == "quit") levelManager.Quit();
             else if (Scenes.Contains(line)) levelManager.LoadScene(line);
             return;

@@ -184,7 +184,8 @@ namespace UnityEngine
 
         internal static void Awake(GameObject gameObject)
         {
-            foreach (var component in gameObject.components.Where(c => !c.awake && Alive(c.gameObject))) {
+            if (!Alive(gameObject)) return;
+            foreach (var component in gameObject.components.Where(c => !c.awake)) {
                 component.awake = true;
                 Send(component, "Awake");
             }
