@@ -130,9 +130,12 @@ public class GameTests
             for (int answer = 0; answer < 3 && level < 4; answer++) Answer(true);
         }
         Answer(true);
+        for (int level = 3; level > 0; level--) {
+            Answer(false);
+            Assert.Equal((0, level, speeds[level - 1]), (manager.currentScore, manager.currentLevel, Time.timeScale));
+            Assert.Equal("human level " + level, map.HumanObjects.Single(h => h.activeSelf).name);
+        }
         Answer(false);
-        Assert.Equal((0, 3), (manager.currentScore, manager.currentLevel));
-        for (int level = 3; level > 0; level--) Answer(false);
         Assert.Contains("CURRENT LEVEL: 0, YOU LOST", log.ToString());
         Assert.Equal("SampleScene", SceneManager.GetActiveScene().name);
         StepUntil(() => SceneManager.GetActiveScene().name == "GameOver");

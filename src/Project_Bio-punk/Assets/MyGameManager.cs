@@ -67,8 +67,8 @@ public class MyGameManager : MonoBehaviour
             if(currentLevel == 0)
             {
                 Debug.LogWarning("CURRENT LEVEL: " + currentLevel + ", YOU LOST");
-                LevelIncrease();
             }
+            LevelIncrease();
         }
         else if ( currentSceneName == tutorialLevelName)
         {
