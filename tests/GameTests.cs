@@ -124,16 +124,19 @@ public class GameTests
         var manager = Start("SampleScene");
         var map = Object.FindObjectOfType<MapSpriteEditor>();
         float[] speeds = { 1.25f, 1.75f, 2f, 2.5f };
-        for (int level = 1; level <= 4; level++) {
+        void AssertAtLevel(int level) {
             Assert.Equal((level, speeds[level - 1]), (manager.currentLevel, Time.timeScale));
             Assert.Equal("human level " + level, map.HumanObjects.Single(h => h.activeSelf).name);
+        }
+        for (int level = 1; level <= 4; level++) {
+            AssertAtLevel(level);
             for (int answer = 0; answer < 3 && level < 4; answer++) Answer(true);
         }
         Answer(true);
         for (int level = 3; level > 0; level--) {
             Answer(false);
-            Assert.Equal((0, level, speeds[level - 1]), (manager.currentScore, manager.currentLevel, Time.timeScale));
-            Assert.Equal("human level " + level, map.HumanObjects.Single(h => h.activeSelf).name);
+            Assert.Equal(0, manager.currentScore);
+            AssertAtLevel(level);
         }
         Answer(false);
         Assert.Contains("CURRENT LEVEL: 0, YOU LOST", log.ToString());
