@@ -13,17 +13,17 @@ public class Bubble : MonoBehaviour
     void Awake()
     {
         gameManager = FindObjectOfType<MyGameManager>();
-        float kupa = Random.Range(0f, 1f);
-        if (kupa <= 0.25f) {
+        float randomValue = Random.Range(0f, 1f);
+        if (randomValue <= 0.25f) {
                 type = "A";
         }
-        else if (kupa > 0.25f && kupa <= 0.5f) {
+        else if (randomValue > 0.25f && randomValue <= 0.5f) {
             type = "T";
         }
-        else if (kupa > 0.5f && kupa <= 0.75f) {
+        else if (randomValue > 0.5f && randomValue <= 0.75f) {
             type = "G";
         }
-        else if (kupa > 0.75f) {
+        else if (randomValue > 0.75f) {
             type = "C";
         }
         spriteRenderer = GetComponent<SpriteRenderer>();
