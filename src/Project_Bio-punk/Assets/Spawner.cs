@@ -13,18 +13,18 @@ public class Spawner : MonoBehaviour
     public void Start()
     {
         rb = FindObjectOfType<Rigidbody2D>();
-        SpawnEnemy();        
+        SpawnBubble();        
     }
-    private void SpawnEnemy() {
-        Vector3 enemyspawn = new Vector3(xpos, ypos);
-        bubblePrefab = Instantiate(bubblePrefab, enemyspawn, Quaternion.identity);
-        (bubblePrefab.GetComponent<Rigidbody2D>()).velocity = new Vector2(bubbleSpeed, 0);
+    private void SpawnBubble() {
+        Vector3 spawnPosition = new Vector3(xpos, ypos);
+        bubblePrefab = Instantiate(bubblePrefab, spawnPosition, Quaternion.identity);
+        bubblePrefab.GetComponent<Rigidbody2D>().velocity = new Vector2(bubbleSpeed, 0);
     }
 
     public void Update()
     {
         if (Vector3.Distance(transform.position, bubblePrefab.transform.position) >= spawnDistance){
-            SpawnEnemy();
+            SpawnBubble();
         }
     }
 }
