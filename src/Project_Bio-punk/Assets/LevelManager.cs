@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 public class LevelManager : MonoBehaviour
 {
     public string getScene (){
-        return (SceneManager.GetActiveScene()).name; 
+        return SceneManager.GetActiveScene().name; 
     }
     public void LoadScene(string sceneName) {
         SceneManager.LoadScene(sceneName);
